@@ -154,7 +154,7 @@ public class Game : MScene
         Invoke("tutorialCar", 1f);
 
         // The analytics name is one-based, so currentLevel 0 is reported as "Game/lvl1".
-        AMAnalytics.EventManager.StartLevel("Game/lvl" + (MApplication.instance.currentLevel + 1), "classic");
+        AnalytiAll.EventManager.StartLevel("Game/lvl" + (MApplication.instance.currentLevel + 1), "classic");
 
         // These handlers are removed again in OnDestroy; keep both lists in step.
         AMEvents.Ad.Banner.Click += showPause;

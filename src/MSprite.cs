@@ -1,0 +1,6 @@
+/// <summary>
+/// A plain sprite part.
+/// </summary>
+public class MSprite : MUIComponent
+{
+}
