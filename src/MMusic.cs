@@ -16,12 +16,8 @@ public class MMusic : MonoBehaviour
 		get { return _volume; }
 		set {
 			_volume = value;
-			foreach (MMusic m in musics) {
-				AudioSource source = m.GetComponent<AudioSource> ();
-				source.volume = value;
-				if (value > 0 && !source.isPlaying)
-					source.Play ();
-			}
+			foreach (MMusic m in musics)
+				m.GetComponent<AudioSource> ().volume = value;
 		}
 	}
 
