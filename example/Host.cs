@@ -151,7 +151,7 @@ public static class Host
             if (r == null && c == null && text == null && g.GetComponent<UnityEngine.UI.Button>() == null) continue;
             Vector3 p = g.transform.position;
             var parts = new List<string> { string.Format(CultureInfo.InvariantCulture, "  {0} at {1:0.##},{2:0.##}", g.name, p.x, p.y) };
-            if (r != null) parts.Add(r.enabled ? "shown" : "hidden");
+            if (r != null) parts.Add(r.enabled && !(r is SpriteRenderer t && t.color.a == 0) ? "shown" : "hidden");
             if (c != null) parts.Add(c.enabled ? "clickable" : "not clickable");
             if (g.transform.localScale != Vector3.one) parts.Add("scale " + g.transform.localScale);
             if (r is SpriteRenderer s && s.sprite != null) parts.Add(string.Format("sprite {0} {1}x{2}", s.sprite.name, s.sprite.rect.width, s.sprite.rect.height));
