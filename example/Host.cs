@@ -147,8 +147,9 @@ public static class Host
         {
             Renderer r = g.GetComponent<Renderer>();
             Collider2D c = g.GetComponent<Collider2D>();
-            string text = g.GetComponent<TextMesh>()?.text ?? g.GetComponentInChildren<UnityEngine.UI.Text>()?.text;
-            if (r == null && c == null && text == null && g.GetComponent<UnityEngine.UI.Button>() == null) continue;
+            UnityEngine.UI.Button button = g.GetComponent<UnityEngine.UI.Button>();
+            string text = g.GetComponent<TextMesh>()?.text ?? button?.GetComponentInChildren<UnityEngine.UI.Text>()?.text;
+            if (r == null && c == null && text == null && button == null) continue;
             Vector3 p = g.transform.position;
             var parts = new List<string> { string.Format(CultureInfo.InvariantCulture, "  {0} at {1:0.##},{2:0.##}", g.name, p.x, p.y) };
             if (r != null) parts.Add(r.enabled && !(r is SpriteRenderer t && t.color.a == 0) ? "shown" : "hidden");

@@ -25,13 +25,8 @@ public static class ShopScene
             ["com.velremex.MahjongClassic2.megamixpack"] = "$7.99",
         });
         AmazonIapV2Impl.Instance.AddPurchaseResponseListener(r => Debug.Log("store: purchase " + r.RequestId + " " + r.Status));
-        // The popup opens inside the running game, whose application has started the analytics bridge.
-        _ = MApplication.instance;
-        // No scene script: a plain camera beside the sounds every scene has.
-        Art.Obj("Main Camera", null, 0, 0, -10, "MainCamera").AddComponent<Camera>();
-        Art.Sound("DownSnd");
-        Art.Sound("UpSnd");
-        Art.Obj("Music").AddComponent<AudioSource>().gameObject.AddComponent<MMusic>();
+        // The popup has no scene script of its own: the plain base one sizes the camera and starts the application.
+        Art.Camera<MScene>();
         GameObject shop = Art.Obj("shop");
         var popup = shop.AddComponent<MahjongShopPopupAmazon>();
         popup.purchaseButton = new Button[7];
