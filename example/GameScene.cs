@@ -1,5 +1,6 @@
 // The example host's Game scene and the prefabs it loads: the 40 levels, the four cars, the pause
 // and finish popups, the explosion, the help overlays and the desk and nail art.
+using System.Linq;
 using UnityEngine;
 
 public static class GameScene
@@ -31,11 +32,12 @@ public static class GameScene
         foreach (string s in new[] { "jungle_nail", "desert_nail" }) EngineHost.RegisterAsset("img/" + s, Art.Blank(s, 40, 40));
         pause = Popup<MPause>("pause");
         pause.label = Part<MLabel>(pause, "label");
-        (pause.menuBtn, pause.resumeBtn, pause.replayBtn) = (Part<MButton>(pause, "menuBtn"), Part<MButton>(pause, "resumeBtn"), Part<MButton>(pause, "replayBtn"));
+        Buttons(pause, out pause.menuBtn, out pause.resumeBtn, out pause.replayBtn);
         finish = Popup<MFinish>("finish");
         finish.label = Part<MLabel>(finish, "label");
-        (finish.menuBtn, finish.resumeBtn, finish.replayBtn) = (Part<MButton>(finish, "menuBtn"), Part<MButton>(finish, "resumeBtn"), Part<MButton>(finish, "replayBtn"));
-        finish.cars = new[] { Hidden(Art.Sprite(Art.Obj("lose", finish.transform, 0, 0.5f, -0.1f), "lose", 200, 100)), Hidden(Art.Sprite(Art.Obj("win", finish.transform, 0, 0.5f, -0.1f), "win", 200, 100)) };
+        Buttons(finish, out finish.menuBtn, out finish.resumeBtn, out finish.replayBtn);
+        finish.cars = new[] { Hidden(Art.Sprite(Art.Obj("lose", finish.transform, 0, 0.5f, -0.1f), "lose", 200, 100)),
+                              Hidden(Art.Sprite(Art.Obj("win", finish.transform, 0, 0.5f, -0.1f), "win", 200, 100)) };
         for (int i = 1; i <= 3; i++)
         {
             GameObject star = Art.Obj("star" + i, finish.transform, i - 2, 1.2f, -0.1f);
@@ -63,6 +65,11 @@ public static class GameScene
     }
 
     static T Part<T>(Component popup, string name) { return popup.transform.Find(name).GetComponent<T>(); }
+
+    static void Buttons(Component popup, out MButton menu, out MButton resume, out MButton replay)
+    {
+        (menu, resume, replay) = (Part<MButton>(popup, "menuBtn"), Part<MButton>(popup, "resumeBtn"), Part<MButton>(popup, "replayBtn"));
+    }
 
     static void Area(GameObject lvl, string name, float x, float y, float width)
     {
@@ -92,9 +99,10 @@ public static class GameScene
         car.AddComponent<WinCheck>();
         car.AddComponent<DetectOverturn>();
         if (name == "Sedan") car.AddComponent<Animator>();
-        foreach (var (wheel, x) in name == "Truck" ? new[] { ("wheel", 0.6f), ("backwheel", -0.6f), ("wheel (1)", 0f) } : new[] { ("wheel", 0.6f), ("backwheel", -0.6f) })
+        string[] wheels = { "wheel", "backwheel", "wheel (1)" };
+        for (int i = 0; i < (name == "Truck" ? 3 : 2); i++)
         {
-            GameObject w = Art.Obj(wheel, root.transform, x, -0.35f, 0, "Car");
+            GameObject w = Art.Obj(wheels[i], root.transform, new[] { 0.6f, -0.6f, 0 }[i], -0.35f, 0, "Car");
             Art.Sprite(w, "wheel", 40, 40);
             w.AddComponent<CircleCollider2D>();
             HingeJoint2D joint = w.AddComponent<HingeJoint2D>();
@@ -159,7 +167,8 @@ public static class GameScene
         Transform cam = game.transform;
         cam.gameObject.AddComponent<SaveLvl>();
         (game.pause, game.finish, game.explosion) = (pause.gameObject, finish.gameObject, explosion);
-        (game.retro, game.nature, game.city, game.desert, game.jungle) = (Art.Blank("retro", 1280, 720), Art.Blank("nature", 1280, 720), Art.Blank("city", 1280, 720), Art.Blank("desert", 1280, 720), Art.Blank("jungle", 1280, 720));
+        Sprite[] worlds = new[] { "retro", "nature", "city", "desert", "jungle" }.Select(w => Art.Blank(w, 1280, 720)).ToArray();
+        (game.retro, game.nature, game.city, game.desert, game.jungle) = (worlds[0], worlds[1], worlds[2], worlds[3], worlds[4]);
         game.levelback = Art.Sprite(Art.Obj("levelback", cam, 0, 0, 15), "retro", 1280, 720);
         game.back = Art.Obj("back", cam, 0, 0, 8);
         GameObject scroll = Art.Obj("scroll", null, 0, 0, -0.1f);
@@ -167,10 +176,12 @@ public static class GameScene
         scroll.AddComponent<Scroll>().k = 0.01f;
 
         Button("PauseBtn", cam, -5.8f, 3, 200).transform.localScale = Vector3.one * 0.5f;
+        // Untagged, so that the ride, which hides the GUI-tagged buttons, leaves Replay shown.
         MButton replay = Button("Replay", cam, -4.6f, 3, 200);
         replay.tag = "Untagged";
         replay.transform.localScale = Vector3.one * 0.5f;
-        replay.GetComponent<Collider2D>().enabled = Hidden(replay.GetComponent<SpriteRenderer>()).enabled;
+        Hidden(replay.GetComponent<SpriteRenderer>());
+        replay.GetComponent<Collider2D>().enabled = false;
         Button("start", cam, 5.6f, -2.9f).gameObject.AddComponent<CarMove>();
         DestroyParts destroy = Gui("destroy", cam, -5.6f, -2.9f).AddComponent<DestroyParts>();
         destroy.states = new[] { destroy.GetComponent<SpriteRenderer>().sprite, Art.Blank("destroy_on", 100, 100) };
@@ -198,7 +209,8 @@ public static class GameScene
         bridge.SetActive(false);
         GameObject hint = Art.Obj("tutHint", tut.transform, 0, 1.5f);
         Art.Sprite(hint, "tutHint", 400, 80);
-        tut.tutorials = new[] { hint, Step(tut, "next", 4, 2), bridge, Step(tut, "go", 5.6f, -2.9f), Hidden(Art.Sprite(Art.Obj("tutHint2", tut.transform, 0, 1.5f), "tutHint2", 400, 80)).gameObject };
+        GameObject hint2 = Hidden(Art.Sprite(Art.Obj("tutHint2", tut.transform, 0, 1.5f), "tutHint2", 400, 80)).gameObject;
+        tut.tutorials = new[] { hint, Step(tut, "next", 4, 2), bridge, Step(tut, "go", 5.6f, -2.9f), hint2 };
         Art.Obj("uiTest").AddComponent<AMEvents.UITest.UITestMenu>();
     }
 }

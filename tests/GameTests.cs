@@ -37,7 +37,10 @@ public class GameTests
 
     public static GameObject[] Named(string name) { return EngineHost.Objects.Where(g => g.name == name).ToArray(); }
 
-    static bool[] Stars() { return Enumerable.Range(1, 3).Select(i => Play.Find("star" + i).transform.GetChild(0).GetComponent<SpriteRenderer>().enabled).ToArray(); }
+    static bool[] Stars()
+    {
+        return Enumerable.Range(1, 3).Select(i => Play.Find("star" + i).transform.GetChild(0).GetComponent<SpriteRenderer>().enabled).ToArray();
+    }
 
     [Fact]
     public void GamePlacesTheLevelTheCarAndTheWorldsBackground()
@@ -216,6 +219,7 @@ public class GameTests
         Assert.Null(Play.Find("finish(Clone)"));
         Assert.Equal(built, Named("desk").Select(d => d.transform.position));
         Assert.All(Named("desk"), d => Assert.True(d.GetComponent<Rigidbody2D>().isKinematic));
+        Assert.Equal(Play.Get<Rigidbody2D>("connector1"), Named("desk")[1].GetComponents<HingeJoint2D>()[1].connectedBody);
         Assert.Equal(new Vector3(-6, 0, 0), Play.Find("Car").transform.position);
         Assert.Equal(3.6f, Camera.main.orthographicSize);
         Assert.True(Play.Get<Renderer>("start").enabled);
