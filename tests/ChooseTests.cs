@@ -1,6 +1,5 @@
 // The world and car choice, the level grid and the test scene, played through the host.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,17 +11,6 @@ public class ChooseTests
     static GameObject[] Tiles => EngineHost.Objects.Where(g => g.name == "tile(Clone)").ToArray();
 
     static string ClickOn(GameObject g) => FormattableString.Invariant($"click {g.transform.position.x},{g.transform.position.y}");
-
-    // Runs the commands and returns what they printed (a load of a missing scene only prints).
-    static string Printed(params string[] commands)
-    {
-        var w = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(w);
-        try { Play.Do(commands); }
-        finally { Console.SetOut(old); }
-        return w.ToString();
-    }
 
     static void ToChoose()
     {
@@ -65,9 +53,9 @@ public class ChooseTests
         Assert.Equal(5, tiles.Count(t => t.GetComponent<Collider2D>().enabled));
         Assert.Equal(new[] { true, true, false }, Enumerable.Range(1, 3).Select(i => tiles[1].transform.Find("star" + i).GetComponent<SpriteRenderer>().enabled));
         MApplication.instance.currentLevel = 1;
-        string printed = Printed(ClickOn(tiles[2]));
+        Play.Do(ClickOn(tiles[2]));
         Assert.Equal(3, MApplication.instance.currentLevel);
-        Assert.Contains("scene Game", printed);
+        Assert.Equal("Game", EngineHost.SceneName);
     }
 
     [Fact]
@@ -122,7 +110,8 @@ public class ChooseTests
         Play.Do("back");
         Assert.Equal("Menu", EngineHost.SceneName);
         Play.Do("click PlayBtn");
-        Assert.Contains("scene Game", Printed("click CityCar"));
+        Play.Do("click CityCar");
+        Assert.Equal("Game", EngineHost.SceneName);
         Assert.Equal("City", Levels.car);
     }
 
@@ -144,7 +133,8 @@ public class ChooseTests
     public void TestPlayButtonEndsTheFirstLaunch()
     {
         Play.Start("Test");
-        Assert.Contains("scene Game", Printed("click PlayBtn"));
+        Play.Do("click PlayBtn");
+        Assert.Equal("Game", EngineHost.SceneName);
         Assert.False(Profile.isFirstLaunch);
         Play.Start("Test");
         Profile.isFirstLaunch = false;

@@ -33,7 +33,8 @@ public class GameFlowTests
         Assert.True(Play.Get<Renderer>("start").enabled);
         Assert.Equal(1, Time.timeScale);
         Play.Do("click PauseBtn");
-        Assert.Contains("scene Levels", GameTests.Logged(() => Play.Do("click menuBtn")));
+        Play.Do("click menuBtn");
+        Assert.Equal("Levels", EngineHost.SceneName);
     }
 
     [Fact]
@@ -52,9 +53,11 @@ public class GameFlowTests
     {
         GameTests.Level(2);
         Play.Do("click start", "send Car OnTriggerEnter2D loseArea");
-        Assert.Contains("scene Levels", GameTests.Logged(() => Play.Do("back")));
+        Play.Do("back");
+        Assert.Equal("Levels", EngineHost.SceneName);
         GameTests.Level(1);
-        Assert.Contains("scene Levels", GameTests.Logged(() => Play.Do("back")));
+        Play.Do("back");
+        Assert.Equal("Levels", EngineHost.SceneName);
     }
 
     [Fact]

@@ -201,7 +201,8 @@ public class GameTests
         {
             Level(level);
             Play.Do("click start", "send Car OnTriggerEnter2D winArea");
-            Assert.Contains("scene " + scene, Logged(() => Play.Do("click resumeBtn")));
+            Play.Do("click resumeBtn");
+            Assert.Equal(scene, EngineHost.SceneName);
             Assert.Equal(level, MApplication.instance.currentLevel);
         }
     }
