@@ -29,7 +29,7 @@ public class GameFlowTests
             Assert.False(Paused(), open);
             Assert.True(Play.Get<AudioSource>("engine").isPlaying);
         }
-        Assert.Contains("scene Game", GameTests.Logged(() => Play.Do("click PauseBtn", "click replayBtn")));
+        Assert.Contains("scene Game", Play.Logged(() => Play.Do("click PauseBtn", "click replayBtn")));
         Assert.True(Play.Get<Renderer>("start").enabled);
         Assert.Equal(1, Time.timeScale);
         Play.Do("click PauseBtn");
@@ -131,7 +131,7 @@ public class GameFlowTests
     public void TheUiTestMenuShowsALabelledGridOfAdButtons()
     {
         GameTests.Level(2);
-        string shown = GameTests.Logged(() => Play.Do("show"));
+        string shown = Play.Logged(() => Play.Do("show"));
         Assert.Contains("GUI label \"Current : Ads\"", shown);
         Assert.Contains("GUI button \"Banner click\" at 640,90 size 213x90", shown);
         Assert.Contains("GUI button \"Interstitial impression\" at 853,90 size 213x90", shown);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -25,16 +24,6 @@ public class GameTests
         return Camera.main.GetComponent<Game>();
     }
 
-    public static string Logged(Action action)
-    {
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     public static GameObject[] Named(string name) { return EngineHost.Objects.Where(g => g.name == name).ToArray(); }
 
     static bool[] Stars()
@@ -46,7 +35,7 @@ public class GameTests
     public void GamePlacesTheLevelTheCarAndTheWorldsBackground()
     {
         Game game = null;
-        string log = Logged(() => game = Level(3, "Truck", "Desert"));
+        string log = Play.Logged(() => game = Level(3, "Truck", "Desert"));
         Assert.Equal(new Vector3(0, 0, -0.1f), Play.Find("lvl3(Clone)").transform.position);
         Assert.Equal(new Vector3(-6, 0, 0), Play.Find("Truck(Clone)").transform.position);
         Assert.NotNull(Play.Find("wheel (1)"));

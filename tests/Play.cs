@@ -1,4 +1,6 @@
 // Drives the example host as a player would; each test starts the host afresh.
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,17 @@ static class Play
     public static void Do(params string[] commands)
     {
         foreach (string command in commands) Host.Execute(command);
+    }
+
+    // What the action printed (Debug.Log and the host's lines).
+    public static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     public static GameObject Find(string name) { return GameObject.Find(name); }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using AnalytiAll;
@@ -9,16 +8,6 @@ using Xunit;
 
 public class ShopTests
 {
-    static string Capture(Action run)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { run(); }
-        finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     static string[] Android(string log)
     {
         return log.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("com.am.analytics.")).ToArray();
@@ -29,7 +18,7 @@ public class ShopTests
     [Fact]
     public void ShopShowsStorePricesAndReportsAPurchaseClick()
     {
-        string log = Capture(() => { Play.Start("Shop"); Play.Do("click buy1"); });
+        string log = Play.Logged(() => { Play.Start("Shop"); Play.Do("click buy1"); });
         Assert.Equal("$1.99", Price(1));
         Assert.Equal("$7.99", Price(6));
         Assert.Equal("$1.99", PlayerPrefs.GetString("Price1"));
@@ -59,7 +48,7 @@ public class ShopTests
     public void PauseAndResumeReachTheAndroidSide()
     {
         Play.Start("Menu");
-        string log = Capture(() => Play.Do("send \"Main Camera\" OnApplicationPause true", "send \"Main Camera\" OnApplicationPause false"));
+        string log = Play.Logged(() => Play.Do("send \"Main Camera\" OnApplicationPause true", "send \"Main Camera\" OnApplicationPause false"));
         Assert.Equal(new[] {
             "com.am.analytics.LifecycleListener.onApplicationStop()",
             "com.am.analytics.LifecycleListener.onApplicationStart(null)",
@@ -89,7 +78,7 @@ public class ShopTests
             NativeInfo.inappPurchaseRestored(true);
             NativeInfo.Custom("x");
         };
-        Assert.Equal("", Capture(all));
+        Assert.Equal("", Play.Logged(all));
         NativeInfo.StartApp();
         Assert.Equal(new[] {
             "StartSceneEvent(2, Menu)", "ButtonClickEvent(Play)", "LootAppendEvent(coin, 3)", "LootConsumeEvent(coin, skip, 2)",
@@ -97,6 +86,6 @@ public class ShopTests
             "InAppShopButtonClickEvent()", "InAppItemButtonClickEvent(sku, id)", "InAppPurchaseCompletedEvent(sku)",
             "InAppPurchaseFailedEvent(sku)", "InAppPurchaseCanceledEvent(sku)", "InAppPurchaseRefundedEvent(sku)",
             "InAppPurchaseRestoredEvent(True)", "CustomEvent(x)",
-        }.Select(e => "com.am.analytics.EventGenerator.generate" + e), Android(Capture(all)));
+        }.Select(e => "com.am.analytics.EventGenerator.generate" + e), Android(Play.Logged(all)));
     }
 }
