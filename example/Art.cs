@@ -19,7 +19,6 @@ public static class Art
             }
             return prefabs;
         }
-        set { prefabs = value; }
     }
 
     // A blank sprite of a plausible size, pivot at its centre unless told.
@@ -44,18 +43,13 @@ public static class Art
         return r;
     }
 
-    // A button: a sprite, a box fitting it and a T (an MButton), in front of the rest.
-    public static T Button<T>(string name, Transform parent, float x, float y, int width = 120, int height = 120, string tag = null) where T : MButton
+    // A button: a sprite, a box fitting it and an MButton, in front of the rest.
+    public static MButton Button(string name, Transform parent, float x, float y, int width = 120, int height = 120, string tag = null)
     {
         GameObject g = Obj(name, parent, x, y, -1, tag);
         Sprite(g, name, width, height);
         g.AddComponent<BoxCollider2D>();
-        return g.AddComponent<T>();
-    }
-
-    public static MButton Button(string name, Transform parent, float x, float y, int width = 120, int height = 120, string tag = null)
-    {
-        return Button<MButton>(name, parent, x, y, width, height, tag);
+        return g.AddComponent<MButton>();
     }
 
     // The camera with the scene's script, the two click sounds and the music.
@@ -64,14 +58,14 @@ public static class Art
         GameObject cam = Obj("Main Camera", null, 0, 0, -10, "MainCamera");
         cam.AddComponent<Camera>();
         foreach (string sound in new[] { "DownSnd", "UpSnd" })
-            Obj(sound).AddComponent<AudioSource>().gameObject.AddComponent<MSound>();
+            Sound(sound);
         Obj("Music").AddComponent<AudioSource>().gameObject.AddComponent<MMusic>();
         return cam.AddComponent<T>();
     }
 
-    public static MSound Sound(string name, Transform parent = null)
+    public static MSound Sound(string name)
     {
-        GameObject g = Obj(name, parent);
+        GameObject g = Obj(name);
         g.AddComponent<AudioSource>();
         return g.AddComponent<MSound>();
     }

@@ -15,7 +15,6 @@ public static class Host
         EngineHost.Reset(prefsFile);
         EngineHost.SetScreen(1280, 720);
         EngineHost.SceneLoaded = name => Console.WriteLine("scene " + name);
-        Art.Prefabs = null;
         MenuScenes.Register();
         ChooseScenes.Register();
         GameScene.Register();
