@@ -141,7 +141,13 @@ public static class Host
 
     static void Show()
     {
-        Console.WriteLine("scene " + EngineHost.SceneName + ", time scale " + Time.timeScale);
+        string camera = "";
+        if (Camera.main != null)
+        {
+            Vector3 c = Camera.main.transform.position;
+            camera = string.Format(CultureInfo.InvariantCulture, ", camera at {0:0.##},{1:0.##} size {2:0.##}", c.x, c.y, Camera.main.orthographicSize);
+        }
+        Console.WriteLine("scene " + EngineHost.SceneName + ", time scale " + Time.timeScale + camera);
         foreach (GameObject g in EngineHost.Objects)
         {
             Renderer r = g.GetComponent<Renderer>();
@@ -155,6 +161,8 @@ public static class Host
             if (c != null) parts.Add(c.enabled ? "clickable" : "not clickable");
             if (g.transform.localScale != Vector3.one) parts.Add("scale " + g.transform.localScale);
             if (r is SpriteRenderer s && s.sprite != null) parts.Add(string.Format("sprite {0} {1}x{2}", s.sprite.name, s.sprite.rect.width, s.sprite.rect.height));
+            if (r is SpriteRenderer tinted && (tinted.color.r != 1 || tinted.color.g != 1 || tinted.color.b != 1))
+                parts.Add(string.Format(CultureInfo.InvariantCulture, "tint {0:0.00},{1:0.00},{2:0.00}", tinted.color.r, tinted.color.g, tinted.color.b));
             if (text != null) parts.Add("text \"" + text + "\"");
             Console.WriteLine(string.Join(", ", parts));
         }

@@ -252,7 +252,8 @@ public class CreateDesk : MonoBehaviour {
 		if( !DestroyParts.instance.isDestroing && !WinCheck.start ){
 			if (!Tutorial.shown || Tutorial.curStep == 0) {
 				GetComponent<CircleCollider2D> ().radius = 0.4f;
-				ConnectDesk.GetComponent<CircleCollider2D> ().radius = 0.4f;
+				if (ConnectDesk != null)
+					ConnectDesk.GetComponent<CircleCollider2D> ().radius = 0.4f;
 				// Desks shorter than 0.27 are dropped on release.
 				if (curD.value < 0.27f) {
 					DestroyDesk();

@@ -10,14 +10,18 @@ public class MMusic : MonoBehaviour
 	static List<MMusic> musics = new List<MMusic> ();
 
 	/// <summary>
-	/// Setting it changes the playing music's volume at once.
+	/// Setting it changes the music's volume at once; above 0, music that is not playing starts.
 	/// </summary>
 	public static float volume {
 		get { return _volume; }
 		set {
 			_volume = value;
-			foreach (MMusic m in musics)
-				m.GetComponent<AudioSource> ().volume = value;
+			foreach (MMusic m in musics) {
+				AudioSource source = m.GetComponent<AudioSource> ();
+				source.volume = value;
+				if (value > 0 && !source.isPlaying)
+					source.Play ();
+			}
 		}
 	}
 

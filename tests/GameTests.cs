@@ -76,6 +76,17 @@ public class GameTests
     }
 
     [Fact]
+    public void ADragIntoTheAirOnTheNextLevelEndsWithItsNail()
+    {
+        Level(2);
+        Play.Do(Bridge, "click start", "send Car OnTriggerEnter2D winArea", "click resumeBtn");
+        Assert.NotNull(Play.Find("lvl3(Clone)"));
+        Play.Do("drag -2,-1 0 -1");
+        Assert.Equal(new Vector3(0, -1, -0.2f), Play.Find("connector").transform.position);
+        Assert.NotNull(Play.Get<Relative>("desk"));
+    }
+
+    [Fact]
     public void DestroyModeRemovesTappedPartsButSparesTheBankNails()
     {
         Level(2);

@@ -52,6 +52,18 @@ public class MenuTests
     }
 
     [Fact]
+    public void UnmutingAfterAMutedStartPlaysTheMusic()
+    {
+        string prefs = Path.GetTempFileName();
+        File.WriteAllText(prefs, "musicVolume\tf\t0\nmusicVolumeOld\tf\t0.5\n");
+        Play.Start("Settings", prefs);
+        Play.Do("click MusicBtn");
+        File.Delete(prefs);
+        Assert.True(Play.Get<AudioSource>("Music").isPlaying);
+        Assert.Equal(0.5f, Play.Get<AudioSource>("Music").volume);
+    }
+
+    [Fact]
     public void PauseStopsTime()
     {
         Play.Start("Menu");
