@@ -16,12 +16,8 @@ public class MMusic : MonoBehaviour
 		get { return _volume; }
 		set {
 			_volume = value;
-			foreach (MMusic m in musics) {
-				AudioSource source = m.GetComponent<AudioSource> ();
-				source.volume = value;
-				if (value > 0 && !source.isPlaying)
-					source.Play ();
-			}
+			foreach (MMusic m in musics)
+				m.apply ();
 		}
 	}
 
@@ -30,10 +26,15 @@ public class MMusic : MonoBehaviour
 	}
 
 	void Start () {
+		GetComponent<AudioSource> ().loop = true;
+		apply ();
+	}
+
+	// Plays at the music volume; above 0, music that is not playing starts.
+	void apply () {
 		AudioSource source = GetComponent<AudioSource> ();
-		source.loop = true;
 		source.volume = _volume;
-		if (_volume > 0)
+		if (_volume > 0 && !source.isPlaying)
 			source.Play ();
 	}
 
