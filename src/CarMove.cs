@@ -43,11 +43,9 @@ public class CarMove : MonoBehaviour {
 				g.GetComponent<Relative> ().h = g.GetComponents<HingeJoint2D> ();
 				foreach (HingeJoint2D h in g.GetComponent<Relative> ().h) {
 					if (h.connectedBody == null) {
-						Destroy (h);
+						DestroyImmediate (h);
 					}
 				}
-				// Destroy takes effect at the end of the frame, so this list may still include the
-				// hinges just destroyed.
 				g.GetComponent<Relative> ().h = g.GetComponents<HingeJoint2D> ();
 			}
 			g.GetComponent<Rigidbody2D> ().isKinematic = false;

@@ -35,6 +35,7 @@ public class CreateDesk : MonoBehaviour {
 		firstDesk = null;
 		countOfDesks = 0;
 		isBuilding = false;
+		p = Vector3.zero;
 		connector = gameObject;
 		
 		// Resets the hit radius after building; OnMouseDown shrinks it to 0.23 and OnMouseOver

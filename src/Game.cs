@@ -153,8 +153,8 @@ public class Game : MScene
         // This runs one second of scaled time after setup.
         Invoke("tutorialCar", 1f);
 
-        // The analytics name is one-based, so currentLevel 0 is reported as "Game/lvl1".
-        AnalytiAll.EventManager.StartLevel("Game/lvl" + (MApplication.instance.currentLevel + 1), "classic");
+        // currentLevel is one-based, as the analytics name is: level 1 is reported as "Game/lvl1".
+        AnalytiAll.EventManager.StartLevel("Game/lvl" + MApplication.instance.currentLevel, "classic");
 
         // These handlers are removed again in OnDestroy; keep both lists in step.
         AMEvents.Ad.Banner.Click += showPause;

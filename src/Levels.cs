@@ -94,7 +94,7 @@ public class Levels: MScene
 	       xPos = btns[i].transform.position.x;
 	       // Indices 0–3 shift opposite to all other tiles. Button enabling keeps this a two-state
 	       // toggle, so a second press in the same direction cannot stack shifts.
-	       btns[i].transform.position = new Vector3( xPos + (i > 3 ? d : -d), 0, 0);
+	       btns[i].transform.position = new Vector3( xPos + (i > 3 ? d : -d), btns[i].transform.position.y, 0);
 	   } 
 	    getButton("Right").enable = left;
 		getButton("Left").enable = !left;

@@ -51,7 +51,7 @@ public class Relative : MonoBehaviour
 					forces[i]=Mathf.Abs(jointForce[i].y)+Mathf.Abs(jointForce[i].x);
 				}
 				Instantiate(Camera.main.GetComponent<Game>().explosion,h[maxForce()].connectedBody.transform.position,Quaternion.identity);
-				Destroy(h[maxForce()]);
+				DestroyImmediate(h[maxForce()]);
 				h= GetComponents<HingeJoint2D>();		
 			}
 		}
@@ -60,8 +60,8 @@ public class Relative : MonoBehaviour
 		// In delete mode, children are moved to the parent first so they survive this part's
 		// destruction.
 		if(DestroyParts.instance.isDestroing){
-			for(int i=0 ; i<transform.childCount ; i++){
-				transform.GetChild(i).transform.parent=transform.parent;
+			for(int i=0, cc=transform.childCount ; i<cc ; i++){
+				transform.GetChild(0).transform.parent=transform.parent;
 			}
 			Destroy(this.gameObject);
 		}

@@ -18,10 +18,10 @@ public class SmoothFollow2D : MonoBehaviour
 	void Update()
 	{
 		if(target){
-			Vector3 anchorPosViewportPos = camera.ScreenToViewportPoint (target.position);
-			// Offsets the camera by the car's distance from the world point of screen point (0.3,
-			// 0.4).
-			Vector3 delta = target.position - camera.ScreenToWorldPoint(new Vector3 (0.3f, 0.4f, anchorPosViewportPos.z));
+			Vector3 anchorPosViewportPos = camera.WorldToViewportPoint (target.position);
+			// Offsets the camera by the car's distance from the world point at 30% of the view's width
+			// and 40% of its height, at the car's depth.
+			Vector3 delta = target.position - camera.ViewportToWorldPoint(new Vector3 (0.3f, 0.4f, anchorPosViewportPos.z));
 			
 			Vector3 destination = transform.position + delta;
 			

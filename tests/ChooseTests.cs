@@ -77,6 +77,7 @@ public class ChooseTests
     {
         ToLevels("Retro");
         float x = Tiles[4].transform.position.x;
+        Vector3[] grid = Tiles.Select(t => t.transform.position).ToArray();
         Assert.Equal((true, false), (Play.Get<MButton>("Right").enable, Play.Get<MButton>("Left").enable));
         Play.Do("click Right");
         Assert.Equal((false, true), (Play.Get<MButton>("Right").enable, Play.Get<MButton>("Left").enable));
@@ -84,6 +85,7 @@ public class ChooseTests
         Play.Do("click Left");
         Assert.Equal((true, false), (Play.Get<MButton>("Right").enable, Play.Get<MButton>("Left").enable));
         Assert.Equal(x, Tiles[4].transform.position.x, 0.01f);
+        Assert.Equal(grid.Select(p => p.y), Tiles.Select(t => t.transform.position.y));
         Play.Do("back");
         Assert.Equal("Choose", EngineHost.SceneName);
     }
@@ -122,9 +124,10 @@ public class ChooseTests
         Transform car = GameObject.FindWithTag("car").transform;
         car.position += new Vector3(1, 0.5f, 0);
         Play.Do("wait 0.1");
-        Vector3 cam = Camera.main.transform.position; // the car at the view's bottom left corner
-        Assert.Equal(car.position.x + 6.4f, cam.x, 0.01f);
-        Assert.Equal(car.position.y + 3.6f, cam.y, 0.01f);
+        Vector3 cam = Camera.main.transform.position; // the car at 30% of the view's width, 40% of its height
+        Assert.Equal(car.position.x + 0.2f * 12.8f, cam.x, 0.01f);
+        Assert.Equal(car.position.y + 0.1f * 7.2f, cam.y, 0.01f);
+        Assert.Equal(-10, cam.z);
         Play.Do("click restart");
         Assert.Equal(new Vector3(-6, -3, 0), GameObject.FindWithTag("car").transform.position);
     }

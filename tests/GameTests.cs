@@ -41,7 +41,7 @@ public class GameTests
         Assert.NotNull(Play.Find("wheel (1)"));
         Assert.Equal("desert", game.levelback.sprite.name);
         Assert.Equal((-6f, 9f), (Scroll.min, Scroll.max));
-        Assert.Contains("generateStartLevelEvent(Game/lvl4, classic)", log);
+        Assert.Contains("generateStartLevelEvent(Game/lvl3, classic)", log);
     }
 
     [Fact]
@@ -60,6 +60,15 @@ public class GameTests
         Assert.False(solid.GetComponent<BoxCollider2D>().isTrigger);
         Assert.Equal("desk", solid.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(0.8f, solid.GetComponent<DeskC>().value, 3);
+    }
+
+    [Fact]
+    public void EachChainSnappedFromOneNailIsStretchedToReachItsNail()
+    {
+        Level(2);
+        Play.Do("drag connector1 0.1 -1", "drag 1.4,-1 0 -0.3", "drag -2,-1 0.1 -1", "drag -2,-1 0 -0.3");
+        GameObject[] fromBank = Named("desk").Where(d => d.transform.position.x == -2).ToArray();
+        Assert.Equal(new[] { 2.1f, 2.12f }, fromBank.Select(d => (float)Math.Round(d.transform.localScale.x, 2)));
     }
 
     [Fact]
@@ -104,6 +113,17 @@ public class GameTests
     }
 
     [Fact]
+    public void ATappedDeskKeepsEveryChainHangingFromIt()
+    {
+        Level(2);
+        Play.Do("drag -2,-1 0 -1", "drag 0,-1 0 1", "drag 0,-1 1 0.5", "click destroy", "click 0,-1");
+        Assert.Equal(2, Play.Find("desk").transform.childCount);
+        Play.Do("click -1,-1");
+        Assert.Equal(new[] { new Vector3(0, 1, -0.2f), new Vector3(1, 0.5f, -0.2f) }, Named("connector").Select(n => n.transform.position));
+        Assert.Equal(2, Named("desk").Length);
+    }
+
+    [Fact]
     public void BridgeResetPutsAFreshLevelInPlace()
     {
         Game game = Level(2);
@@ -145,6 +165,15 @@ public class GameTests
         Assert.Equal(new Vector3(-2, -1, -0.2f), Play.Find("explosion(Clone)").transform.position);
         Play.Do("send explosion(Clone) DestroyExplode");
         Assert.Null(Play.Find("explosion(Clone)"));
+    }
+
+    [Fact]
+    public void FullLoadOnEveryJointBreaksEachJointOnce()
+    {
+        Level(2);
+        Play.Do(Bridge, "click start", "load desk 2000", "wait 0.1");
+        Assert.Empty(Play.Find("desk").GetComponents<HingeJoint2D>());
+        Assert.Equal(new[] { new Vector3(-2, -1, -0.2f), new Vector3(0, -1, -0.2f) }, Named("explosion(Clone)").Select(e => e.transform.position));
     }
 
     [Fact]

@@ -46,9 +46,11 @@ namespace AnalytiAll
 						lifecycleListenerContext = jc.GetStatic<AndroidJavaObject>("currentActivity");
 				}
 
-				AndroidJavaClass lifecycleListener = new AndroidJavaClass("com.am.analytics.LifecycleListener");
-				if (lifecycleListener != null)
-					lifecycleListener.CallStatic("onApplicationStart", lifecycleListenerContext);
+				using (AndroidJavaClass lifecycleListener = new AndroidJavaClass("com.am.analytics.LifecycleListener"))
+				{
+					if (lifecycleListener != null)
+						lifecycleListener.CallStatic("onApplicationStart", lifecycleListenerContext);
+				}
 			} catch (Exception e) {
 				if (amLogger != null)
 					amLogger.LogException (e);
@@ -57,7 +59,10 @@ namespace AnalytiAll
 			// Kept in its own try so analytics events can still be sent when the lifecycle call
 			// fails.
 			try {
+				AndroidJavaClass previous = eventGenerator;
 				eventGenerator = new AndroidJavaClass ("com.am.analytics.EventGenerator");
+				if (previous != null)
+					previous.Dispose ();
 			} catch (Exception e) {
 				if (amLogger != null)
 					amLogger.LogException (e);
@@ -71,9 +76,11 @@ namespace AnalytiAll
 		public static void PauseApp()
 		{
 			try {
-				AndroidJavaClass lifecycleListener = new AndroidJavaClass("com.am.analytics.LifecycleListener");
-				if (lifecycleListener != null)
-					lifecycleListener.CallStatic("onApplicationStop");
+				using (AndroidJavaClass lifecycleListener = new AndroidJavaClass("com.am.analytics.LifecycleListener"))
+				{
+					if (lifecycleListener != null)
+						lifecycleListener.CallStatic("onApplicationStop");
+				}
 			} catch (Exception e) {
 				if (amLogger != null)
 					amLogger.LogException (e);

@@ -39,6 +39,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { EngineHost.Destroy(obj); }
 
+        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
+
         public static void DontDestroyOnLoad(Object obj) { EngineHost.KeepOnLoad(obj); }
 
         public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
