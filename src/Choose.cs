@@ -22,8 +22,8 @@ public class Choose : MScene
 			getSound("UpSnd").play();
 			// Back leaves to the menu unless the car list is showing, where it reloads this scene
 			// to show worlds again; first launch always leaves.
-			bool watr = !carsShown || MApplication.instance.profile.isFirstLaunch;
-			if(watr){
+			bool toMenu = !carsShown || MApplication.instance.profile.isFirstLaunch;
+			if(toMenu){
 				Application.LoadLevel("Menu");}
 			else{
 				Application.LoadLevel("Choose");}
@@ -34,7 +34,7 @@ public class Choose : MScene
 		
 		getButton ("City").onClick = delegate(MButton a) {
 			getSound("UpSnd").play();
-			CCLL();
+			showCars();
 			Levels.choose = "City";
 			// group is the world index: Retro 0, Nature 1, City 2, Desert 3, Jungle 4.
 			Levels.group=2;
@@ -45,7 +45,7 @@ public class Choose : MScene
 		
 		getButton ("Nature").onClick = delegate(MButton a) {
 			getSound("UpSnd").play();	
-			CCLL();
+			showCars();
 			Levels.group=1;
 			Levels.choose = "Nature";
 		};
@@ -55,7 +55,7 @@ public class Choose : MScene
 		
 		getButton ("Retro").onClick = delegate(MButton a) {
 			getSound("UpSnd").play();
-			CCLL();
+			showCars();
 			Levels.group=0;
 			Levels.choose = "Retro";
 		};
@@ -64,7 +64,7 @@ public class Choose : MScene
 		};
 		getButton ("Desert").onClick = delegate(MButton a) {
 			getSound("UpSnd").play();
-			CCLL();
+			showCars();
 			Levels.group=3;
 			Levels.choose = "Desert";
 		};
@@ -74,7 +74,7 @@ public class Choose : MScene
 		getButton ("Jungle").onClick = delegate(MButton a) {
 			getSound("UpSnd").play();
 			MMusic.stopAll();
-			CCLL();
+			showCars();
 			Levels.group=4;
 			Levels.choose = "Jungle";
 		};
@@ -126,7 +126,7 @@ public class Choose : MScene
 		distribToLayer();
 		// First launch preselects the Retro world and shows the cars at once.
 		if(MApplication.instance.profile.isFirstLaunch){
-			CCLL();
+			showCars();
 			Levels.group=0;
 			Levels.choose="Retro";
 		}
@@ -135,7 +135,7 @@ public class Choose : MScene
 	/// Hides world buttons and shows car buttons with their child sprites; only objects with an
 	/// MButton are touched.
 	/// </summary>
-	public void CCLL(){
+	public void showCars(){
 		carsShown=true;
 		GameObject[] levelArray = GameObject.FindGameObjectsWithTag(("level"));
 		foreach(GameObject elem in levelArray){
@@ -154,8 +154,8 @@ public class Choose : MScene
 	protected override void OnBackClick ()
 	{
 		base.OnBackClick ();
-		bool watr = !carsShown || MApplication.instance.profile.isFirstLaunch;
-		if(watr){
+		bool toMenu = !carsShown || MApplication.instance.profile.isFirstLaunch;
+		if(toMenu){
 			Application.LoadLevel("Menu");}
 		else{
 			Application.LoadLevel("Choose");}
