@@ -30,10 +30,10 @@ public class CarMove : MonoBehaviour {
 	/// camera to the level.
 	/// </summary>
 	public void CarGo(){
-		GameObject carGO = GameObject.Find ("lvl" + (Camera.main.GetComponent<Game>().testL ?Camera.main.GetComponent<Game>().testLvl : MApplication.instance.currentLevel) + "(Clone)");
+		GameObject lvl = GameObject.Find ("lvl" + (Camera.main.GetComponent<Game>().testL ?Camera.main.GetComponent<Game>().testLvl : MApplication.instance.currentLevel) + "(Clone)");
 		Camera.main.GetComponent<Game> ().flag.enabled = true;
 		// The copy is taken before the parts go dynamic, so it keeps the built layout for replay.
-		SaveLvl.instance.oldLVL = (GameObject)Instantiate (carGO);
+		SaveLvl.instance.oldLVL = Instantiate (lvl);
 		foreach (GameObject g in Test.parts) {
 			if (g==null)
 				continue;

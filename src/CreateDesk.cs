@@ -17,11 +17,11 @@ public class CreateDesk : MonoBehaviour {
 	private Vector2 direction, dirAngle;
 	private DeskC curD;
 	private float angle, deskLength, totalLength;
-	public static bool ops;
+	public static bool snapping;
 	private int countOfDesks;
 	private HingeJoint2D[] joints;
 	public static GameObject ConnectDesk = null;
-	private GameObject connector, tt;
+	private GameObject connector, previousDesk;
 
 	void Awake(){
 		// Renaming the first nail with its own instance ID lets OnMouseOver skip the nail being
@@ -135,7 +135,7 @@ public class CreateDesk : MonoBehaviour {
 		if (curDeskM.transform.parent == transform)
 			destroyConnector = false;
 		if (destroyConnector)
-			tt = curDeskM.transform.parent.parent.gameObject; 
+			previousDesk = curDeskM.transform.parent.parent.gameObject; 
 		
 		if ((curDeskM.GetComponent<HingeJoint2D> ().connectedBody != null) && destroyConnector) {
 			if (curDeskM.GetComponent<HingeJoint2D> ().connectedBody != null) {
@@ -153,7 +153,7 @@ public class CreateDesk : MonoBehaviour {
 		Destroy (curDeskM);
 		if( destroyConnector ){
 			
-			curDeskM = tt;
+			curDeskM = previousDesk;
 			curD = curDeskM.GetComponent<DeskC>();
 		}
 		// Destroying the nail leaves hinges with no body; they are cleared so the earlier desk
@@ -172,8 +172,8 @@ public class CreateDesk : MonoBehaviour {
 		// Hovering any nail other than the one being dragged from marks it as the snap target for
 		// the drag.
 		if (!name.Contains (gameObject.GetInstanceID().ToString()) && Test.isBuilding) {
-			if (!ops) {
-				ops = true;
+			if (!snapping) {
+				snapping = true;
 			}
 			
 			ConnectDesk = gameObject;
@@ -209,7 +209,7 @@ public class CreateDesk : MonoBehaviour {
 			direction = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - (Vector2)transform.position;
 			angle = -Mathf.Atan2(direction.x, direction.y ) * Mathf.Rad2Deg + 90;
 
-			if( ops ){
+			if( snapping ){
 				direction = (Vector2)ConnectDesk.transform.position - (Vector2)transform.position;
 				angle = -Mathf.Atan2(direction.x, direction.y ) * Mathf.Rad2Deg + 90;
 			}
@@ -224,7 +224,7 @@ public class CreateDesk : MonoBehaviour {
 
 			// When snapping, the last desk's scale is stretched once to reach the target nail; p
 			// stays non-zero so this runs only once per build.
-			if( ops && totalLength - (countOfDesks -1) > 1 && p == Vector3.zero ){
+			if( snapping && totalLength - (countOfDesks -1) > 1 && p == Vector3.zero ){
 				p = curD.transform.localScale;
 				p.x *= (totalLength - (countOfDesks -1));
 				curD.transform.localScale = p;
@@ -232,7 +232,7 @@ public class CreateDesk : MonoBehaviour {
 
 			// Past a full unit the current desk is capped at 1 and a new nail and desk are added
 			// at its end.
-			if( totalLength - (countOfDesks -1) > 1 && !ops ){
+			if( totalLength - (countOfDesks -1) > 1 && !snapping ){
 				deskLength = 1;
 				curD.value = deskLength;
 				AddConnector();
@@ -241,7 +241,7 @@ public class CreateDesk : MonoBehaviour {
 			
 			}
 			curD.value = totalLength - (countOfDesks -1);
-			ops = false;
+			snapping = false;
 
 			if (ConnectDesk != null) 
 				ConnectDesk.GetComponent<CircleCollider2D> ().radius = 0.4f;
@@ -258,7 +258,7 @@ public class CreateDesk : MonoBehaviour {
 				// Desks shorter than 0.27 are dropped on release.
 				if (curD.value < 0.27f) {
 					DestroyDesk();
-					if (ops) {
+					if (snapping) {
 						p = curD.transform.localScale;
 						p.x *= (totalLength - (countOfDesks - 1));
 						curD.transform.localScale = p;
@@ -273,7 +273,7 @@ public class CreateDesk : MonoBehaviour {
 
 				// The last desk is either hinged to the snapped nail, or given its own end nail.
 				if (curD.value >= 0.27f && countOfDesks > 0) {
-					if (ops) {
+					if (snapping) {
 						HingeJoint2D joint = curDeskM.AddComponent<HingeJoint2D>();
 						joint.connectedBody = ConnectDesk.GetComponent<Rigidbody2D>();
 						joint.anchor = new Vector2(curD.value, 0);
@@ -293,7 +293,7 @@ public class CreateDesk : MonoBehaviour {
 				Transform child;
 				// Each desk is followed by a nail in the hierarchy, so the chain depth is two per
 				// desk, one less when it ends on a snapped nail.
-				int chl = ((countOfDesks * 2)- (ops ? 2 : 1));
+				int chl = ((countOfDesks * 2)- (snapping ? 2 : 1));
 				for (int i = 0; i < chl; i++) {
 					child = praChild (firstDesk.transform, i);
 					child.GetComponent<Rigidbody2D> ().isKinematic = true;
@@ -326,7 +326,7 @@ public class CreateDesk : MonoBehaviour {
 				// Resets the build state so this nail can start another chain.
 				Start();
 				Test.isBuilding = false;
-				ops = false;
+				snapping = false;
 			}
 		}	
 	}

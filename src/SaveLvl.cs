@@ -42,18 +42,16 @@ public class SaveLvl : MonoBehaviour
 			// if its trigger mode matches the current one.
 			if(elem.name!="kontur"){
 				Renderer r=elem.GetComponent<Renderer>();
-				var ii=true;
-				elem.GetComponent<Collider2D>().enabled=ii;
-				r.enabled=ii;
+				elem.GetComponent<Collider2D>().enabled=true;
+				r.enabled=true;
 			}else if(ChooseDesk.isTrigger == elem.transform.parent.GetComponent<ChooseDesk>().isTriggerDesk){
 				elem.transform.parent.GetComponent<ChooseDesk>().choseThis(true);
 			}
 		}
 		oldLVL.SetActive(true);
 		Collider2D col=Camera.main.transform.Find("Replay").GetComponent<Collider2D>();
-		var tr=false;
-		Camera.main.transform.Find("Replay").GetComponent<Renderer>().enabled=tr;
-		col.enabled=tr;
+		Camera.main.transform.Find("Replay").GetComponent<Renderer>().enabled=false;
+		col.enabled=false;
 		Camera.main.transform.Find("PauseBtn").transform.localScale=Vector3.one*0.5f;
 		MApplication.orthSize=3.6f;
 		Camera.main.GetComponent<Game>().resize();
