@@ -101,7 +101,6 @@ public class Levels: MScene
 		
 	}
 	
-	private static Dictionary<string,int> fe;
 	void showBtns()
 	{
 	
@@ -117,21 +116,21 @@ public class Levels: MScene
 		   	
 		  // Offsets the columns symmetrically around zero. With cols=4, j=0 gives -1.2*width and
 		  // j=3 gives +1.2*width.
-		  float rnd = width*(j-cols/2+0.5f) * 0.8f;
+		  float colX = width*(j-cols/2+0.5f) * 0.8f;
 		    
        // Row i is placed one view width further right than row i-1.
-       GameObject ig = Instantiate( tile, new Vector3(rnd + MApplication.instance.worldViewArea.width * i , 0,0), Quaternion.identity) as GameObject;
-			MLevelButton iB = ig.GetComponent(typeof(MLevelButton)) as MLevelButton;
+       GameObject ig = Instantiate( tile, new Vector3(colX + MApplication.instance.worldViewArea.width * i , 0,0), Quaternion.identity) as GameObject;
+			MLevelButton iB = ig.GetComponent<MLevelButton>();
 			// Reading stars for a level with no saved value stores 0 and saves.
-			int tmpInt = MApplication.instance.profile.getStars(i*cols+j + group*cols*raws);
-			int mv = 5;
+			int stars = MApplication.instance.profile.getStars(i*cols+j + group*cols*raws);
+			int openLevels = 5;
 			 ig.GetComponent<CircleCollider2D >().radius = 1.5f;
 			 iB.scaleX = iB.scaleY = iB.scaleY/(12.8f/wid*1.1f);
 				 // Only the first 5 global ids are playable unless screenshotUnlock is set. Stars
 				 // earned on later levels do not unlock them here.
-				 if(i*cols+j + group*cols*raws < mv || MApplication.instance.screenshotUnlock)
+				 if(i*cols+j + group*cols*raws < openLevels || MApplication.instance.screenshotUnlock)
 			    {
-				iB.SetStars(tmpInt);
+				iB.SetStars(stars);
 					
 				iB.onClick = delegate(MButton target)
 				{
@@ -153,8 +152,8 @@ public class Levels: MScene
 				iB.sprite = lockLvl;
 				ig.transform.Find("Label").GetComponent<MLabel>().textColor = new Color(48.0f / 255, 52.0f / 255, 64.0f / 255);
 			    }
-			    MLabel __label = ig.GetComponentInChildren(typeof(MLabel)) as MLabel;
-			     __label.text = ((i*cols+j+1+group*cols*raws)).ToString();
+			    MLabel label = ig.GetComponentInChildren<MLabel>();
+			     label.text = ((i*cols+j+1+group*cols*raws)).ToString();
 			  
 			     btns.Add(ig);
 			
@@ -189,7 +188,7 @@ public class Levels: MScene
 		{
 		        
 			GameObject ig =  btns[i * cols + j];
-			MButton iB = ig.GetComponent(typeof(MButton)) as MButton;
+			MButton iB = ig.GetComponent<MButton>();
 		
 			
 			iB.x = MApplication.instance.worldViewArea.x + width*(j+0.5f);
