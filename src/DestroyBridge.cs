@@ -12,7 +12,7 @@ public class DestroyBridge : MonoBehaviour {
 			GameObject oldLvl = GameObject.Find("lvl" + (Camera.main.GetComponent<Game>().testL ? Camera.main.GetComponent<Game>().testLvl : MApplication.instance.currentLevel) + "(Clone)");
 			Vector3 oldPos = oldLvl.transform.position;
 			Destroy(oldLvl);
-			GameObject newLvl = (GameObject)Instantiate(Resources.Load<GameObject>("component/lvl" + (Camera.main.GetComponent<Game>().testL ? Camera.main.GetComponent<Game>().testLvl : MApplication.instance.currentLevel)));
+			GameObject newLvl = Instantiate(Resources.Load<GameObject>("component/lvl" + (Camera.main.GetComponent<Game>().testL ? Camera.main.GetComponent<Game>().testLvl : MApplication.instance.currentLevel)));
 			newLvl.transform.position = oldPos;
 			Camera.main.GetComponent<Game>().lvl = newLvl;
 			Camera.main.GetComponent<Game>().flag = newLvl.transform.Find("flag").GetComponent<SpriteRenderer>();

@@ -69,9 +69,8 @@ public class Game : MScene
         // The position is set on the loaded prefab before it is instantiated, so the level
         // instance appears at the centre of the view area.
         lvl = Resources.Load("component/lvl"+(testL?testLvl:MApplication.instance.currentLevel)) as GameObject;
-        Vector3 tmp = new Vector3(MApplication.instance.worldViewArea.center.x,
+        lvl.transform.position = new Vector3(MApplication.instance.worldViewArea.center.x,
                                   MApplication.instance.worldViewArea.center.y, -0.1f);
-        lvl.transform.position = tmp;
 
         //car for each lvl
 	    if( Levels.car == "Retro" )
@@ -91,7 +90,7 @@ public class Game : MScene
 				car = Resources.Load<GameObject>("component/Truck");
 			}
         // Levels.car must be one of the four names above, or car is never assigned here.
-        z = (GameObject)Instantiate(car);
+        z = Instantiate(car);
         
         // The vehicle prefab must have a child named "Car"; it is both the restart reference and
         // the camera target.
@@ -102,8 +101,8 @@ public class Game : MScene
 
         // The level must be instantiated before these GameObject.Find calls, since the flag,
         // "winArea" and "startArea" come from it.
-        GameObject m = (GameObject)Instantiate(lvl);
-        flag = m.transform.Find("flag").GetComponent<SpriteRenderer>();
+        GameObject level = Instantiate(lvl);
+        flag = level.transform.Find("flag").GetComponent<SpriteRenderer>();
         flag.enabled = false;
 
         //camera borders
@@ -221,11 +220,10 @@ public class Game : MScene
             return;
 
         invPause = false;
-        p = (GameObject)Instantiate(pause);
+        p = Instantiate(pause);
         p.transform.parent = back.transform;
         p.transform.localPosition = new Vector3(0, 0, -1.2f);
         p.transform.localScale = Vector3.one;
-        MPause m = p.GetComponent<MPause>();
     }
 
     void showFinish(bool compl, int stars)
@@ -235,7 +233,7 @@ public class Game : MScene
             return;
         }
 
-        GameObject t = (GameObject) Instantiate(finish);
+        GameObject t = Instantiate(finish);
         MFinish mf = t.GetComponent<MFinish>();
         t.transform.parent = back.transform;
         t.transform.localPosition = new Vector3(0, 0, -1.2f);
