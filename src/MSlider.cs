@@ -31,8 +31,8 @@ public class MSlider : MUIComponent
         }
         this.isInit = true;
         // Full-bar pixel size, cached because later crops replace the sprite.
-        this.fillWidth = (float)this.fill.sprite.rect.width;
-        this.fillHeight = (float)this.fill.sprite.rect.height;
+        this.fillWidth = this.fill.sprite.rect.width;
+        this.fillHeight = this.fill.sprite.rect.height;
         // Only positive defaults apply; the -1 default and 0 leave the value unset.
         if (DefaultValue > 0)
         {
@@ -50,8 +50,8 @@ public class MSlider : MUIComponent
         {
             if (!this.isInit)
             {
-                this.fillWidth = (float)this.fill.sprite.rect.width;
-                this.fillHeight = (float)this.fill.sprite.rect.height;
+                this.fillWidth = this.fill.sprite.rect.width;
+                this.fillHeight = this.fill.sprite.rect.height;
             }
 
             this._value = value;
@@ -67,15 +67,15 @@ public class MSlider : MUIComponent
     {
         if (this.fill != null)
         {
-            Vector3 vector = Input.mousePosition - Camera.main.WorldToScreenPoint(this.transform.position);
-            float num = this.fillWidth * 0.5f;
+            Vector3 offset = Input.mousePosition - Camera.main.WorldToScreenPoint(this.transform.position);
+            float halfWidth = this.fillWidth * 0.5f;
             // Pointer offset from centre in sprite pixels, clamped to ±half width: 200 px wide at
             // +40 gives 140 px filled and value 0.7.
-            float num2 = Mathf.Min(num, Mathf.Max(-num, vector.x / transform.localScale.x / MApplication.instance.scaleFactor));
-            float num3 = Mathf.Max(1, num + num2);
-            this._value = Mathf.Max(0.0f, Mathf.Min(1f, num3 / this.fillWidth));
-            Rect rect = new Rect(0.0f, 0.0f, num3, this.fillHeight);
-            this.fill.sprite = Sprite.Create(this.fill.sprite.texture, rect, new Vector2(num / num3, 0.5f));
+            float pointerX = Mathf.Min(halfWidth, Mathf.Max(-halfWidth, offset.x / transform.localScale.x / MApplication.instance.scaleFactor));
+            float filled = Mathf.Max(1, halfWidth + pointerX);
+            this._value = Mathf.Max(0.0f, Mathf.Min(1f, filled / this.fillWidth));
+            Rect rect = new Rect(0.0f, 0.0f, filled, this.fillHeight);
+            this.fill.sprite = Sprite.Create(this.fill.sprite.texture, rect, new Vector2(halfWidth / filled, 0.5f));
 
             if (this.onUpdate != null)
             {
