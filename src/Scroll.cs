@@ -34,8 +34,8 @@ public class Scroll : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.2f);
 
-		var p = MApplication.instance.currentLevel;
-		playGameZone = new Rect(min - 1f, p == 4 || p == 13 ? GameObject.Find("startArea").transform.position.y - 1.5f : 
+		var level = MApplication.instance.currentLevel;
+		playGameZone = new Rect(min - 1f, level == 4 || level == 13 ? GameObject.Find("startArea").transform.position.y - 1.5f : 
 			-0.4f, max, 10);
 	}
 
