@@ -293,9 +293,9 @@ public class CreateDesk : MonoBehaviour {
 				Transform child;
 				// Each desk is followed by a nail in the hierarchy, so the chain depth is two per
 				// desk, one less when it ends on a snapped nail.
-				int chl = ((countOfDesks * 2)- (snapping ? 2 : 1));
-				for (int i = 0; i < chl; i++) {
-					child = praChild (firstDesk.transform, i);
+				int chainDepth = ((countOfDesks * 2)- (snapping ? 2 : 1));
+				for (int i = 0; i < chainDepth; i++) {
+					child = descendant (firstDesk.transform, i);
 					child.GetComponent<Rigidbody2D> ().isKinematic = true;
 					if (child.name == "desk") {
 						child.gameObject.AddComponent<Relative> (); 
@@ -337,12 +337,12 @@ public class CreateDesk : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Follows the first child down praStep levels; depth 0 is the direct child.
+	/// Follows the first child down depth levels; 0 is the direct child.
 	/// </summary>
-	Transform praChild(Transform predok, int praStep){
-		if (praStep == 0)
-			return predok.GetChild (0);
+	Transform descendant(Transform ancestor, int depth){
+		if (depth == 0)
+			return ancestor.GetChild (0);
 		else
-			return praChild (predok.GetChild (0), praStep - 1);
+			return descendant (ancestor.GetChild (0), depth - 1);
 	}
 }
