@@ -17,7 +17,7 @@ public class WinCheck : MonoBehaviour {
 	/// <summary>
 	/// Stars awarded on finish depend on the car type. Unknown names give 0.
 	/// </summary>
-	int strs {
+	int stars {
 		get {
 			switch (Levels.car) {
 			case "Retro":
@@ -68,7 +68,7 @@ public class WinCheck : MonoBehaviour {
 		if(coll.name=="winArea" && Time.timeScale > 0) {
 			GameObject.Find ("engine").GetComponent<MSound>().GetComponent<AudioSource>().Stop();
 			GameObject.Find("brake").GetComponent<MSound>().play();
-			finish.Complete (true, strs);
+			finish.Complete (true, stars);
 			start=false;
 		}
 	}
